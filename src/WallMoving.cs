@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class WallMoving : MonoBehaviour
+{
+	void Start()
+    {
+    }
+
+    void Update()
+    {
+
+    }
+}
