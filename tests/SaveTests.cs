@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine's state is static: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from a save folder of its own, time running and sound on.</summary>
+public abstract class GameTest
+{
+    protected readonly string saveFile;
+
+    protected GameTest()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
+        saveFile = Path.Combine(Application.persistentDataPath, "missionStar.gd");
+        Time.timeScale = 1;
+        Audios.openEffect = Audios.openMusic = true;
+    }
+}
+
+public class SaveTests : GameTest
+{
+    [Fact]
+    public void ConfigReadsThePropertiesOnceAndKeepsThem()
+    {
+        Config config = new GameObject("Controller").AddComponent<Config>();
+        JSONObject properties = config.getConfig();
+        Assert.NotNull(properties);
+        Assert.Same(properties, config.getConfig());
+        Assert.Equal(0, Physics.gravity.magnitude);
+    }
+
+    [Theory]
+    [InlineData(null)]
+    [InlineData("not a save")]
+    public void AMissingOrUnreadableSaveGivesAFreshOneWrittenAtOnce(string content)
+    {
+        if (content != null) File.WriteAllText(saveFile, content);
+        SaveAndLoad.Load();
+        Assert.Empty(GlobalStorage.current.starNums);
+        Assert.Equal("{\"starNums\":[]}", File.ReadAllText(saveFile));
+    }
+
+    [Fact]
+    public void ASaveIsReadBack()
+    {
+        SaveAndLoad.Load();
+        GlobalStorage.current.starNums.AddRange(new[] { 3, 1 });
+        SaveAndLoad.Save();
+        GlobalStorage.current = null;
+        SaveAndLoad.Load();
+        Assert.Equal(new[] { 3, 1 }, GlobalStorage.current.starNums);
+    }
+}
