@@ -82,8 +82,10 @@ public class Audios : MonoBehaviour
 
 	public void playFail()
 	{
-		// Unlike the other effects this clip ignores openEffect and always plays.
-		source.PlayOneShot(fail);
+		if (openEffect)
+		{
+			source.PlayOneShot(fail);
+		}
 	}
 
 	public void playSuccess()

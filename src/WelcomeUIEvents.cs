@@ -164,7 +164,7 @@ public class WelcomeUIEvents : MonoBehaviour
 
     public void onBGMChanged(bool status)
     {
-        if (status)
+        if (status == false)
         {
             Debug.Log("bgm start");
         }
@@ -172,11 +172,13 @@ public class WelcomeUIEvents : MonoBehaviour
         {
             Debug.Log("bgm end");
         }
+        // A checked toggle means off, as in playingUIEvent.
+        Audios.openMusic = !status;
     }
 
     public void onSoundChanged(bool status)
     {
-        if (status)
+        if (status == false)
         {
             Debug.Log("sound start");
         }
@@ -184,5 +186,7 @@ public class WelcomeUIEvents : MonoBehaviour
         {
             Debug.Log("sound end");
         }
+        // A checked toggle means off, as in playingUIEvent.
+        Audios.openEffect = !status;
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine's state is static: the tests run one at a time.
@@ -18,6 +20,14 @@ public abstract class GameTest
         Time.timeScale = 1;
         Audios.openEffect = Audios.openMusic = true;
     }
+
+    protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+    /// <summary>Clicks a button that is shown, as a player would.</summary>
+    protected static void Click(string name) => Find<Button>(name).onClick();
+
+    /// <summary>The effects that sounded in the loaded scene.</summary>
+    protected static string[] Played() => Camera.main.GetComponent<AudioSource>().played.Select(clip => clip.name).ToArray();
 }
 
 public class SaveTests : GameTest
