@@ -142,8 +142,9 @@ namespace UnityEngine
             frame++;
             Time.time += Time.timeScale / 60;
             List<MonoBehaviour> behaviours = GameObject.all.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.frame < frame).ToList();
-            foreach (MonoBehaviour b in behaviours.Where(b => !b.started && Runs(b)).ToList())
+            foreach (MonoBehaviour b in behaviours)
             {
+                if (b.started || !Runs(b)) continue;
                 b.started = true;
                 b.Call("Start");
             }
