@@ -35,11 +35,13 @@ public class SaveTests : GameTest
     [Fact]
     public void ConfigReadsThePropertiesOnceAndKeepsThem()
     {
-        Config config = new GameObject("Controller").AddComponent<Config>();
-        JSONObject properties = config.getConfig();
-        Assert.NotNull(properties);
-        Assert.Same(properties, config.getConfig());
+        Physics.gravity = new Vector3(0, -9.81f);
+        Host.Start("Scene/chapter1/mission1");
+        Host.Frame();
         Assert.Equal(0, Physics.gravity.magnitude);
+        Config config = Find<Config>("Controller");
+        Assert.NotNull(config.getConfig());
+        Assert.Same(config.getConfig(), config.getConfig());
     }
 
     [Theory]
