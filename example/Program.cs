@@ -15,6 +15,8 @@ public static class Program
 
     static string Saved() => string.Join(",", GlobalStorage.current.starNums);
 
+    static string Sounds() => string.Join(" ", Camera.main.GetComponent<AudioSource>().played.Select(clip => clip.name));
+
     public static void Main()
     {
         Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-" + Guid.NewGuid());
@@ -30,10 +32,10 @@ public static class Program
         bool intro = Host.RunUntil(() => Time.timeScale == 0);
         Step($"intro shown: {intro && GameObject.Find("IntroMask") != null}, time stopped; a click resumes it");
         Host.Draw(new Vector3(2.5f, 4), new Vector3(2.5f, 4));
-        Host.RunUntil(() => GameObject.Find("Digit0(Clone)") != null || GameObject.Find("PercentSlot(Clone)") != null);
+        Host.RunUntil(() => GameObject.Find("PercentSlot(Clone)") != null);
         string digits = string.Concat(Enumerable.Range(0, 10).Select(d => GameObject.Find("Digit" + d + "(Clone)")).Where(g => g != null)
             .OrderBy(g => g.transform.position.x).Select(g => g.name[5]));
-        Step($"failed: the failed board shows the score {digits}%; sounds {string.Join(" ", Camera.main.GetComponent<AudioSource>().played.Select(c => c.name))}");
+        Step($"failed: the failed board shows the score {digits}%; sounds {Sounds()}");
         Button("Restart").onClick();
 
         Step("restarted; a line is drawn below the ball");
@@ -44,7 +46,7 @@ public static class Program
         Step("intro dismissed; the ball falls onto the line and is thrown up");
         bool success = Host.RunUntil(() => GameObject.Find("PerfectSlot(Clone)") != null);
         playingUIEvent ui = GameObject.Find("Controller").GetComponent<playingUIEvent>();
-        Step($"success: {success}, stars taken {ui.foundedStarsNum} of {ui.totalStarNum}, saved stars {Saved()}; sounds {string.Join(" ", Camera.main.GetComponent<AudioSource>().played.Select(c => c.name))}");
+        Step($"success: {success}, stars taken {ui.foundedStarsNum} of {ui.totalStarNum}, saved stars {Saved()}; sounds {Sounds()}");
         Button("Home").onClick();
 
         Host.Frame();
