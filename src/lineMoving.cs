@@ -32,7 +32,7 @@ public class lineMoving : MonoBehaviour
         this.springs = springs;
         this.hinges = hinges;
         lineRenderer = gameObject.AddComponent<LineRenderer>();
-        lineRenderer.material = nodes[0].GetComponent<Material>();
+        lineRenderer.material = nodes[0].GetComponent<Renderer>().sharedMaterial;
         // Overwrites the material assigned just before.
         lineRenderer.material = new Material(Shader.Find("Particles/Additive"));
         lineRenderer.SetVertexCount(nodes.Length);
@@ -50,6 +50,7 @@ public class lineMoving : MonoBehaviour
         {
             Destroy(nodes[i]);
         }
+        Destroy(lineRenderer.sharedMaterial);
         Destroy(this);
     }
 
@@ -72,8 +73,8 @@ public class lineMoving : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Adds the fixed step once per rendered frame, so timing follows frame count.
-        livingTime += Time.fixedDeltaTime;
+        // Game time, so the line does not age while time is stopped.
+        livingTime += Time.deltaTime;
         UpdateLine();
         float length = 0;
         for (int i = 0; i < nodes.Length - 1; i++)
@@ -134,10 +135,10 @@ public class lineMoving : MonoBehaviour
         lastLength = length;
         if (hasBounced)
         {
-            afterBounceLivingTime += Time.fixedDeltaTime;
-            // Alpha falls by half a unit per counted second, reaching zero at 2, when finalizer
-            // removes the line.
-            lineColor.a -= Time.fixedDeltaTime / 2;
+            afterBounceLivingTime += Time.deltaTime;
+            // Alpha falls by half a unit per second of game time, reaching zero at 2, when
+            // finalizer removes the line.
+            lineColor.a -= Time.deltaTime / 2;
             if (afterBounceLivingTime > 2)
             {
                 finalizer();

@@ -36,8 +36,8 @@ public class sun : MonoBehaviour
             {
                 controller.GetComponent<ShowScore>().ShowSuccess();
             }
-            // Alpha steps 0.02 and may go below zero, so the exact-zero check can keep fading.
-            if (GetComponent<SpriteRenderer>().color.a != 0)
+            // Alpha steps 0.02 and need not hit zero exactly, so fading stops once it is not above zero.
+            if (GetComponent<SpriteRenderer>().color.a > 0)
             {
                 Color currentColor = GetComponent<SpriteRenderer>().color;
                 currentColor.a -= 0.02f;

@@ -79,6 +79,7 @@ namespace UnityEngine
         public string sortingLayerName;
         public int sortingOrder;
         public Material material;
+        public Material sharedMaterial { get => material; set => material = value; }
 
         /// <summary>True while the object's position lies in the main camera's view.</summary>
         public bool isVisible

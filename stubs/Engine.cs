@@ -44,7 +44,10 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => activeSelf = value;
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        /// <summary>As in the engine, asking for a type that is neither a component nor an interface throws.</summary>
+        public T GetComponent<T>() => typeof(Component).IsAssignableFrom(typeof(T)) || typeof(T).IsInterface
+            ? components.OfType<T>().FirstOrDefault()
+            : throw new ArgumentException("GetComponent requires that the requested component '" + typeof(T).Name + "' derives from Component or is an interface.");
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -140,7 +143,7 @@ namespace UnityEngine
         public static void Step()
         {
             frame++;
-            Time.time += Time.timeScale / 60;
+            Time.time += Time.deltaTime;
             List<MonoBehaviour> behaviours = GameObject.all.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.frame < frame).ToList();
             foreach (MonoBehaviour b in behaviours)
             {

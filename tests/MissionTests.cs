@@ -24,6 +24,7 @@ public class MissionTests : GameTest
         GameObject node = GameObject.Find("Node(Clone)");
         Assert.NotNull(node.GetComponent<lineMoving>());
         LineRenderer line = node.GetComponent<LineRenderer>();
+        Assert.NotNull(line.material);
         int count = 1;
         while (node.GetComponent<RelativeJoint2D>() != null)
         {
@@ -71,9 +72,9 @@ public class MissionTests : GameTest
         }
         Assert.Equal(45, hinge.maxForce);
         LineRenderer line = start.GetComponent<LineRenderer>();
-        for (int i = 0; i < 50; i++) Engine.Step();
+        for (int i = 0; i < 60; i++) Engine.Step();
         Assert.Equal(0.5f, line.startColor.a, 2);
-        for (int i = 0; i < 49; i++) Engine.Step();
+        for (int i = 0; i < 58; i++) Engine.Step();
         Assert.True(start != null);
         for (int i = 0; i < 3; i++) Engine.Step();
         Assert.True(start == null && end == null);

@@ -19,6 +19,7 @@ public abstract class GameTest
         saveFile = Path.Combine(Application.persistentDataPath, "missionStar.gd");
         Time.timeScale = 1;
         Audios.openEffect = Audios.openMusic = true;
+        Input.buttonDown = Input.buttonUp = false;
     }
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
