@@ -22,7 +22,7 @@ public class ExploParticleFactor : MonoBehaviour
     /// </summary>
     private void OnCollisionExit2D(Collision2D coll)
     {
-        exploParticles = (GameObject)Instantiate(particleProto);
+        exploParticles = Instantiate(particleProto);
         exploParticles.transform.position = gameObject.transform.position;
         exploParticles.transform.parent = logicRoot.transform;
     }

@@ -26,7 +26,7 @@ public class ShowStar : MonoBehaviour {
             {
                 // starsProto is indexed by star count minus one, so it needs as many entries as
                 // the highest star count stored.
-                GameObject star = Instantiate(starsProto[num - 1]) as GameObject;
+                GameObject star = Instantiate(starsProto[num - 1]);
                 star.transform.parent = missionItem[i].transform;
 
                 //星星坐标

@@ -5,6 +5,6 @@ public static class Utils {
     {
         // Assigning to Vector2 drops the z value that ScreenToWorldPoint returns.
         Vector2 mouseWorldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        return (Vector3)mouseWorldPos;
+        return mouseWorldPos;
     }
 }

@@ -123,7 +123,7 @@ public class lineCreator : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        JSONObject config = GetComponent<Config>().getConfig();
+        GetComponent<Config>().getConfig();
     }
 
     // Update is called once per frame

@@ -63,7 +63,7 @@ public class logoLine : MonoBehaviour
         line.SetVertexCount(num);
         for (int i = 0; i < num; i++)
         {
-            GameObject node = (GameObject)Instantiate(origin);
+            GameObject node = Instantiate(origin);
             node.GetComponent<Rigidbody2D>().drag = 0;
             // Node i sits i/num of the way up, so the first lies on downHinge and the last one
             // step short of upHinge.
