@@ -15,8 +15,7 @@ public class Config : MonoBehaviour
             config = new JSONObject(asset.text);
             // Also zeroes 3D physics gravity on first load; Rigidbody2D bodies use Physics2D
             // gravity instead.
-            Vector3 gravity = new Vector3(0, 0);
-            Physics.gravity = gravity;
+            Physics.gravity = Vector3.zero;
         }
         
         return config;

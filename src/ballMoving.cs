@@ -41,7 +41,7 @@ public class ballMoving : MonoBehaviour
 
     public void stop()
     {
-        ball.GetComponent<Rigidbody2D>().velocity = new Vector3(0, 0, 0);
+        ball.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
         ball.GetComponent<Rigidbody2D>().gravityScale = 0;
     }
 
@@ -67,11 +67,11 @@ public class ballMoving : MonoBehaviour
         ballExplo.GetComponent<SpriteRenderer>().sortingLayerName = "UI";
         ballExplo.GetComponent<SpriteRenderer>().sortingOrder = 1;
         ballExplo.transform.position = pos;
-        ballExplo.GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 1);
+        ballExplo.GetComponent<SpriteRenderer>().color = Color.white;
         // Counts frames rather than real time: 60 calls add one second regardless of frame rate.
         fallingTime += 1.0 / 60;
         Vector3 nextPosition = Camera.main.transform.position;
-        Vector3 dest = ball.gameObject.transform.position;
+        Vector3 dest = ball.transform.position;
         Vector3 delta = dest - nextPosition;
         delta.z = 0;
         if (delta.magnitude > 0.1)
@@ -92,7 +92,7 @@ public class ballMoving : MonoBehaviour
         Vector3 nextPosition = Camera.main.transform.position;
         // Keeps the ball at the bottom edge of the view while it falls, since orthographicSize is
         // half the view height.
-        nextPosition[1] = ball.gameObject.transform.position[1] + Camera.main.orthographicSize;
+        nextPosition.y = ball.transform.position.y + Camera.main.orthographicSize;
         Camera.main.transform.position = nextPosition;
     }
 
@@ -101,10 +101,10 @@ public class ballMoving : MonoBehaviour
         maxBallY = Math.Max(ball.transform.position.y, maxBallY);
         // The camera rises only once the ball passes 0.8 half-heights above centre, then stays
         // pinned at that offset; it never scrolls down in Live.
-        if (ball.transform.position[1] > Camera.main.transform.position[1] + screenSize.y * 0.8)
+        if (ball.transform.position.y > Camera.main.transform.position.y + screenSize.y * 0.8)
         {
             Vector3 nextPosition = Camera.main.transform.position;
-            nextPosition[1] = ball.transform.position[1] - screenSize.y * 0.8f;
+            nextPosition.y = ball.transform.position.y - screenSize.y * 0.8f;
             Camera.main.transform.position = nextPosition;
         }
     }
@@ -122,7 +122,7 @@ public class ballMoving : MonoBehaviour
                 liveUpdate();
                 // One full half-height below centre means the ball has left the bottom of the
                 // view.
-                if (ball.transform.position[1] < Camera.main.transform.position[1] - screenSize.y)
+                if (ball.transform.position.y < Camera.main.transform.position.y - screenSize.y)
                 {
                     Camera.main.GetComponent<Audios>().playBallFall();
                     changeState(State.Fall);

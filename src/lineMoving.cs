@@ -57,7 +57,7 @@ public class lineMoving : MonoBehaviour
     void Start()
     {
         ballScript = GameObject.Find("Controller").GetComponent<ballMoving>();
-        lineColor = new Vector4(1, 1, 1, 1);
+        lineColor = Color.white;
     }
 
     void UpdateLine()

@@ -75,7 +75,7 @@ public class playingUIEvent : MonoBehaviour
         finishedBoard.transform.position = finishedBoard.transform.position + destinationDist/20;
 
         //完成的星星star成长
-        Vector3 tempScale = new Vector3(0, 0, 0);
+        Vector3 tempScale = Vector3.zero;
         for (int i = 0; i < finishedStars.Count; ++i)
         {
             tempScale = finishedStars[i].transform.localScale;

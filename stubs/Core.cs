@@ -23,24 +23,11 @@ namespace UnityEngine
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 
-        public float this[int index]
-        {
-            get => index == 0 ? x : index == 1 ? y : z;
-            set { if (index == 0) x = value; else if (index == 1) y = value; else z = value; }
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 v, float d) => new Vector3(v.x * d, v.y * d, v.z * d);
         public static Vector3 operator *(float d, Vector3 v) => v * d;
         public static Vector3 operator /(Vector3 v, float d) => new Vector3(v.x / d, v.y / d, v.z / d);
-    }
-
-    public struct Vector4
-    {
-        public float x, y, z, w;
-        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-        public static implicit operator Color(Vector4 v) => new Color(v.x, v.y, v.z, v.w);
     }
 
     public struct Quaternion
