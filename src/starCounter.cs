@@ -64,7 +64,7 @@ public class starCounter : MonoBehaviour
             // Scale eases toward 90% of the size it had when first eaten.
             Vector3 deltaScale = (targetScale * 0.9f - currentScale) / 20;
             gameObject.transform.localScale += deltaScale;
-            if (gameObject == gameObject && delta.sqrMagnitude < 0.001)
+            if (delta.sqrMagnitude < 0.001)
             {
                 gameObject.transform.position = dest;
                 Destroy(this);
