@@ -50,8 +50,8 @@ public class ShowScore : MonoBehaviour {
             hasShowed = true;
             ball.GetComponent<Rigidbody2D>().angularVelocity = 0;
             ball.transform.localRotation = new Quaternion(0, 0, 0, 0);
-            GameObject percent = Instantiate(perfactSlot);
-            attachSlot(perfactSlot, percent);
+            GameObject perfect = Instantiate(perfactSlot);
+            attachSlot(perfactSlot, perfect);
 
         }
     }
