@@ -70,7 +70,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float fixedDeltaTime = 0.02f;
         public static float deltaTime => timeScale / 60;
         internal static float time;
     }
